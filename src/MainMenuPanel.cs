@@ -18,6 +18,8 @@ public class MainMenuPanel : BasePanel {
 			Singleton<SoundManager>.Instance.GetComponents<AudioSource>()[1].enabled = false;
 			Singleton<SoundManager>.Instance.GetComponents<AudioSource>()[0].Play();
 
+			Invoke ("StartBlinking",1);
+
 		
 	}
 

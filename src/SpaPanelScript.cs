@@ -92,8 +92,8 @@ public class SpaPanelScript : BasePanel {
         }
 
         // The routine starts with the shower and eye roller shown and only the shower draggable.
-        // Later steps are named in EnableMainTableItems/EnableNextItem but are not called from the
-        // code here.
+        // Each later step is called by the ToolController of the tool used before it, when its drag
+        // ends.
         EnableMainTableItems("ShowerAndEyeRoller");
         EnableNextItem("Shower");
     }
