@@ -266,10 +266,10 @@ public static class Scene
         {
             Picture(makeOver.mainGrid, c.ToString(), new Texture(categories[c] + "Icon"));
             makeOver.subScrollViews[c] = Child(makeOver.gameObject, categories[c] + "View", false);
-            GameObject sliding = Child(makeOver.subScrollViews[c], categories[c] + "Panel");
-            sliding.AddComponent<TweenPosition>().from = new Vector3(-400, 0, 0);
-            sliding.GetComponent<TweenPosition>().duration = 0.3f;
-            grids[c] = Child(sliding, categories[c] + "Grid");
+            TweenPosition slide = Child(makeOver.subScrollViews[c], categories[c] + "Panel").AddComponent<TweenPosition>();
+            slide.from = new Vector3(-400, 0, 0);
+            slide.duration = 0.3f;
+            grids[c] = Child(slide.gameObject, categories[c] + "Grid");
             grids[c].AddComponent<MyScrollView1>();
             slots[c] = new GameObject[12];
             for (int i = 0; i < 12; i++)
