@@ -36,7 +36,6 @@ public class GameTests
 
     static T Top<T>() where T : BasePanel { return (T)GameNavigationController.Instance.CurrentPanel; }
 
-    // Job 1
     [Fact]
     public void StartShowsTheMenuWithMusicAndBlinkingEyes()
     {
@@ -50,7 +49,6 @@ public class GameTests
         Assert.Contains("MainMenu/Blink:", Play("wait 0.1"));
     }
 
-    // Job 2
     [Fact]
     public void SoundButtonTogglesTheVolumeAndItsIcon()
     {
@@ -64,7 +62,6 @@ public class GameTests
         Assert.DoesNotContain("MainMenu/MusicOff", on);
     }
 
-    // Job 3
     [Fact]
     public void PrivacyPolicyOpensAndGoesBackToTheMenu()
     {
@@ -72,7 +69,6 @@ public class GameTests
         Assert.Contains("screen: MainMenu ", Play("GameNavigationController PopMenu"));
     }
 
-    // Job 4
     [Fact]
     public void MoreGamesOpensTheStorePageFromMenuAndFinalScreen()
     {
@@ -82,7 +78,6 @@ public class GameTests
         Assert.Contains("[url] market://", Play("MoreGamesButton"));
     }
 
-    // Job 5
     [Fact]
     public void RateUsFillsStarsAndOpensTheStoreForThreeOrMore()
     {
@@ -96,7 +91,6 @@ public class GameTests
         Assert.Contains("screen: MainMenu ", rated);
     }
 
-    // Job 6
     [Fact]
     public void ChoosingACharacterOpensTheSpa()
     {
@@ -111,7 +105,6 @@ public class GameTests
         Assert.Contains("screen: SpaScene ", Play("wait 1.5"));
     }
 
-    // Job 7
     [Fact]
     public void SpaRoutineGoesThroughEveryToolToTheMakeover()
     {
@@ -134,7 +127,6 @@ public class GameTests
         Assert.Contains("screen: MakeOver ", Play("NextButtonClicked"));
     }
 
-    // Job 8
     [Fact]
     public void TableItemOpensOnlyItsCategoryAndSlidesItIn()
     {
@@ -147,7 +139,6 @@ public class GameTests
         Assert.DoesNotContain("HairsPanel moved", Play("wait 0.3"));
     }
 
-    // Job 9
     [Fact]
     public void FreeItemsApplyToTheirSlots()
     {
@@ -166,7 +157,6 @@ public class GameTests
         Assert.Equal(("3", "2", "4", "1", "3"), (Game.lipstickName, Game.EyeShadeName, Game.blushOnName, Game.lensesName, Game.hairName));
     }
 
-    // Job 10
     [Fact]
     public void LockedItemUnlocksItsCategoryByVideo()
     {
@@ -181,7 +171,6 @@ public class GameTests
         Assert.Contains("Character/Lips: MakeUpItems/Lips/7", Play("LipStickItemClicked 7"));
     }
 
-    // Job 11
     [Fact]
     public void FinalScreenShowsTheMakeoverWithLightsAndColours()
     {
@@ -201,7 +190,6 @@ public class GameTests
         Assert.NotEqual(first.Split("Frame: frame")[1].Split('\n')[0], second.Split("Frame: frame")[1].Split('\n')[0]);
     }
 
-    // Job 12
     [Fact]
     public void AfterTheFinalScreenHomeNextCharacterAndShare()
     {
